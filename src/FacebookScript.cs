@@ -66,9 +66,8 @@ public class FacebookScript : MonoBehaviour {
 			var friendsList = (List<object>)dict["data"];
 			friendsText.text = string.Empty;
 
-			// Names are joined with no separator between them.
 			foreach(var dictionary in friendsList)
-			friendsText.text += ((Dictionary<string,object>)dictionary)["name"];
+			friendsText.text += ((Dictionary<string,object>)dictionary)["name"] + "\n";
 
 		});
 	}

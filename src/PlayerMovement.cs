@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 public class PlayerMovement : MonoBehaviour {
 	public Rigidbody rb;
+	public float forwardForce;
 	public float sideWaysForce;
 	public ParticleSystem deathCubes;
 	public Transform deathCubesPosition;
@@ -17,6 +18,13 @@ public class PlayerMovement : MonoBehaviour {
 		// reset in Start.
 		died = false;
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
+	}
+
+	void FixedUpdate () {
+		if (ScoreScript.started && !died) {
+			rb.AddForce (0, 0, forwardForce * Time.deltaTime);
+			rb.AddForce (Input.acceleration.x * sideWaysForce * Time.deltaTime, 0, 0);
+		}
 	}
 
 	// Checking if colliding with obstacle
