@@ -60,8 +60,10 @@ public class FacebookScript : MonoBehaviour {
 	{
 		string query = "me/friends";
 		FB.API(query, HttpMethod.GET, delegate (IGraphResult result) {
-			// Assumes the response body is a JSON object with a "data" list; a failed call has no
-			// such list and throws here.
+			if (result.Error != null) {
+				Debug.Log (result.Error);
+				return;
+			}
 			var dict = Json.Deserialize (result.RawResult) as Dictionary<string,object>;
 			var friendsList = (List<object>)dict["data"];
 			friendsText.text = string.Empty;

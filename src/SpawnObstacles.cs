@@ -19,9 +19,9 @@ public class SpawnObstacles : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (ScoreScript.started) {
-			// timer shrinks by 0.01 per second of play, so each new spawn interval is a little
-			// shorter; after 100 seconds it has dropped by 1.
+		if (ScoreScript.started && timer > 0.5f) {
+			// timer shrinks by 0.01 per second of play, down to 0.5, so each new spawn interval is
+			// a little shorter; after 100 seconds it has dropped by up to 1.
 			timer -= 0.01f * Time.deltaTime;
 		}
 

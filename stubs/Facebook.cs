@@ -11,10 +11,10 @@ namespace Facebook.Unity {
 	public delegate void HideUnityDelegate (bool isUnityShown);
 	public delegate void FacebookDelegate<T> (T result);
 	public enum HttpMethod { GET }
-	public interface IGraphResult { string RawResult { get; } }
+	public interface IGraphResult { string RawResult { get; } string Error { get; } }
 
 	public static class FB {
-		class GraphResult : IGraphResult { public string RawResult { get; set; } }
+		record GraphResult (string RawResult, string Error) : IGraphResult;
 		static HideUnityDelegate hideUnity;
 		public static bool IsInitialized, IsLoggedIn;
 
@@ -42,7 +42,7 @@ namespace Facebook.Unity {
 		public static void API (string query, HttpMethod method, FacebookDelegate<IGraphResult> callback)
 		{
 			var path = Path.Combine ("graph", query + ".json");
-			callback (new GraphResult { RawResult = File.Exists (path) ? File.ReadAllText (path) : "{\"error\": {}}" });
+			callback (File.Exists (path) ? new GraphResult (File.ReadAllText (path), null) : new GraphResult ("{\"error\": {}}", "no " + path));
 		}
 	}
 }

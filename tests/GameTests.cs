@@ -79,7 +79,7 @@ public class GameTests {
 		foreach (var shown in new [] { "request: Project Zero, Try to beat my score (timeScale 0)", "invite: https://", "log in: public_profile, email, user_friends", " friends Ann\nBob\n\n", "score 0 player (0.0, 1.0, 0.0) buttons Start Logout Request Invite Friends friends \n" })
 			Assert.Contains (shown, output);
 		Directory.SetCurrentDirectory ("tests");
-		Assert.Contains ("KeyNotFoundException", Play ("click Logout\nclick Friends"));
+		Assert.Contains ("no graph/me/friends.json\n", Play ("click Logout\nclick Friends"));
 		Assert.False (FB.IsLoggedIn);
 	}
 }
